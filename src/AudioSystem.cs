@@ -199,6 +199,7 @@ public class AudioSystem : MonoBehaviour
 		{
 			AudioSource muteSound = GetAvailableAudioSource();
 			muteSound.clip = _soundClipsByName["Button-Bong"];
+			muteSound.loop = false;
 			muteSound.Play();
 
 			_muted = muted;

@@ -75,7 +75,7 @@ public class ClockHand : MonoBehaviour
                     _changed = true;
                 }
                 _draggingHand = true;
-                AudioSystem.PlaySound("clockDrag_loop", loop: true, obj: this, varyPitch: false);
+                AudioSystem.PlaySound("clockDrag_loop", true, this);
             }
         }
         else if (Input.GetMouseButton(0) && _draggingHand)

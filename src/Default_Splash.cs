@@ -34,7 +34,7 @@ public class Default_Splash : Page_Base
         if (!_sleptOneFrame)
         {
             _sleptOneFrame = true;
-            AudioSystem.PlaySound("theme", loop: true, obj: null, varyPitch: false, fadeInTime: 0.5f);
+            AudioSystem.PlaySound("theme", true, null);
             return;
         }
 

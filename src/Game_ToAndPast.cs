@@ -165,7 +165,7 @@ public class Game_ToAndPast : Page_Base
 			if (_currentRound < TimeTasks.Length - 1)
 			{
 				// start new round when done with commendation
-				callback = NewRound;
+				callback = () => NewRound();
 			}
 			else
 			{

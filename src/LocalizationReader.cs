@@ -137,6 +137,7 @@ public class LocalizationReader : MonoBehaviour
 		// On resume with a changed device language, the first scene is reloaded to localize again.
 		if (!pauseStatus && _languageKeyBySystemLanguage[_useLanguage] != languageKey)
 		{
+			AudioSystem.OnRestart();
 			Application.LoadLevel(0);
 		}
 	}
