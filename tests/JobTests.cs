@@ -187,14 +187,16 @@ public class JobTests : SceneTest
 	[Fact]
 	public void MutePlaysTheBongThenMutesAndTappingAgainUnmutes()
 	{
+		// The narration stops the theme, whose source, left looping, is free for the bong.
+		Tap("clockparts", "info");
 		Scene.Tap("mute");
 		Host.Frame();
-		Assert.Contains("sounds: theme (muted), Button-Bong\n", Screen);
+		Assert.Contains("sounds: Button-Bong, Info2 (muted)\n", Screen);
 		Host.Run(0.6f);
-		Assert.Contains("sounds: theme (muted)\n", Screen);
+		Assert.Contains("sounds: Info2 (muted)\n", Screen);
 
 		Tap("mute");
-		Assert.Contains("sounds: theme\n", Screen);
+		Assert.Contains("sounds: Info2\n", Screen);
 	}
 
 	[Fact]

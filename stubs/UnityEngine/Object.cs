@@ -47,11 +47,6 @@ namespace UnityEngine
 			Array.Copy(found, result, found.Length);
 			return result;
 		}
-
-		public override string ToString()
-		{
-			return name;
-		}
 	}
 
 	public class Component : Object
