@@ -119,7 +119,7 @@ namespace UnityEngine
 			return language.Length == 2 ? language : "en";
 		}
 
-		readonly string _className;
+		protected readonly string _className;
 
 		public AndroidJavaObject(string className)
 		{
@@ -139,11 +139,8 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		readonly string _className;
-
 		public AndroidJavaClass(string className) : base(className)
 		{
-			_className = className;
 		}
 
 		/// <summary>
