@@ -133,6 +133,10 @@ public class LocalizationReader : MonoBehaviour
 		AndroidJavaClass androidLocaleClass = new AndroidJavaClass("java/util/Locale");
   		AndroidJavaObject androidDefaultLocale = androidLocaleClass.CallStatic<AndroidJavaObject>("getDefault");
  		string languageKey = androidDefaultLocale.Call<string>("getLanguage");
+		if (!_languageKeyBySystemLanguage.ContainsValue(languageKey))
+		{
+			languageKey = _languageKeyBySystemLanguage[SystemLanguage.English];
+		}
 
 		// On resume with a changed device language, the first scene is reloaded to localize again.
 		if (!pauseStatus && _languageKeyBySystemLanguage[_useLanguage] != languageKey)

@@ -86,6 +86,13 @@ public class RuleTests : SceneTest
 		Host.Frame();
 		Assert.Contains("labels: Learn the clock | More apps in the store\n", Screen);
 		Assert.Equal("### ERROR ### (please report to a developer)", LocalizationReader.Main.GetStringByKey("NO_SUCH_KEY"));
+
+		// A resume with the same outside language keeps the open page.
+		Tap("home");
+		Host.Pause(true);
+		Host.Pause(false);
+		Host.Frame();
+		Assert.StartsWith("pages: page_Home\n", Screen);
 	}
 
 	[Fact]
