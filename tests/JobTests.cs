@@ -31,7 +31,7 @@ public class JobTests : SceneTest
 		Host.Run(1f);
 
 		Assert.Contains("labels: Die Uhr lernen | Mehr Apps im Store\n", Screen);
-		Assert.Equal(0, AudioSystem.PlaySound("Info2"));
+		Assert.Equal(2f, AudioSystem.PlaySound("Info2"), 3);
 
 		Host.Pause(true);
 		Host.DeviceLanguage = "en";
