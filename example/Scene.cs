@@ -65,7 +65,7 @@ public static class Scene
 		modeInfo.LocaReader = reader;
 		Make("ModeName", modeInfo.transform, 0, 0).AddComponent<UILabel>();
 		Make("Header", modeInfo.transform, 0, 0).AddComponent<UITexture>();
-		modeInfo.StartScreenButton = Make("StartScreenButton", modeInfo.transform, -450, 0).AddComponent<UIButton>();
+		modeInfo.StartScreenButton = Button("start", modeInfo.transform, -450, 0, navigation.ButtonStartScreen).GetComponent<UIButton>();
 
 		// Pages: all active while the scene loads; Navigation hides all but the start page.
 		Default_Splash splash = Make("page_StartScreen", ui, 0, 0).AddComponent<Default_Splash>();

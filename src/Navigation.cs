@@ -138,6 +138,18 @@ public class Navigation : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The header's start-screen button: the start page has its own clock, so the big one is
+	/// hidden again, as at the start.
+	/// </summary>
+	public void ButtonStartScreen()
+	{
+		if (InteractionSpacer.IsTooNarrow())
+			return;
+		Clock.gameObject.SetActive(false);
+		OpenPage(StartPage);
+	}
+
 	public void ButtonMute()
 	{
 		if (InteractionSpacer.IsTooNarrow())

@@ -96,6 +96,11 @@ public class JobTests : SceneTest
 	[Fact]
 	public void ImprintShowsTheVersionAndClosesAgain()
 	{
+		// The header's start button leads back from a mode; the big clock is hidden again.
+		Tap("home", "start");
+		Assert.StartsWith("pages: page_StartScreen\n", Screen);
+		AssertShowsNow(ClockLine("Clock"));
+
 		Tap("imprint");
 		Assert.StartsWith("pages: page_StartScreen, page_Imprint\n", Screen);
 		Assert.Contains("Version 1.1. With this app children learn to read the clock.", Screen);
