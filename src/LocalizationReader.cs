@@ -85,8 +85,8 @@ public class LocalizationReader : MonoBehaviour
 			indexLooker = body.IndexOf('\n', indexLooker) + 1;
 
 			// IndexOf returns -1 when no newline is left, so the index becomes 0 and the loop
-			// ends.
-			if (indexLooker <= 0)
+			// ends; a line break after the last row leaves the index at the end of the text.
+			if (indexLooker <= 0 || indexLooker >= body.Length)
 			{
 				break;
 			}

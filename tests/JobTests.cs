@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using StandIn;
@@ -38,6 +39,21 @@ public class JobTests : SceneTest
 		Host.Pause(false);
 		Host.Frame();
 		Assert.Equal(2f, AudioSystem.PlaySound("Info2"), 3);
+
+		// A file saved with a line break after its last row reads the same.
+		string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization", "localization.txt");
+		byte[] saved = File.ReadAllBytes(file);
+		File.AppendAllText(file, "\n");
+		try
+		{
+			Host.Start(Scene.Build);
+			Host.Frame();
+		}
+		finally
+		{
+			File.WriteAllBytes(file, saved);
+		}
+		Assert.Contains("labels: Learn the clock | More apps in the store\n", Screen);
 	}
 
 	[Fact]
