@@ -102,7 +102,7 @@ public class Default_Imprint : Page_Base
         if (_currentMode == 0)
         {
             _currentMode = 1;
-            _drawingTime = 1f - _drawingTime;
+            _drawingTime = FADE_DURATION - _drawingTime;
         }
 
         _drawing = true;
