@@ -257,15 +257,15 @@ public class Game_ToAndPast : Page_Base
 		}
 
 		// calculate time
-		int minutePart = (int)TimeTasks[_currentRound].x;
-		int hourPart = minutePart;
+		int shownHour = (int)TimeTasks[_currentRound].x;
+		int spokenHour = shownHour;
 
 		// Modes 3 and 4 count as "to", so the spoken hour is one more than the hour shown; with x
 		// = 10 and y = 45 it is quarter to 11.
 		if (_wantedMode > 2)
 		{
 			// 11 past doesn't make sense, e.g.. so add one hour for "to" modes
-			hourPart++;
+			spokenHour++;
 		}
 
 		// Every clock takes a different mode from 1 to 4, so exactly one clock matches
@@ -279,7 +279,7 @@ public class Game_ToAndPast : Page_Base
 			// if the first card is going to be the wanted card, set the clock to be the time we want
 			if (randomMode == _wantedMode)
 			{
-				hourHand = minutePart;
+				hourHand = shownHour;
 				_wantedClock = _clocks[index];
 			}
 			else
@@ -356,9 +356,9 @@ public class Game_ToAndPast : Page_Base
 	{
 		if (!setEnabled)
 		{
-			foreach (var buttonCollider in DisableClockButtons)
+			foreach (var button in DisableClockButtons)
 			{
-				buttonCollider.enabled = setEnabled;
+				button.enabled = setEnabled;
 			}
 		}
 		foreach (var buttonCollider in _disableClockColliders)
@@ -367,9 +367,9 @@ public class Game_ToAndPast : Page_Base
 		}
 		if (setEnabled)
 		{
-			foreach (var buttonCollider in DisableClockButtons)
+			foreach (var button in DisableClockButtons)
 			{
-				buttonCollider.enabled = setEnabled;
+				button.enabled = setEnabled;
 			}
 		}
 	}
