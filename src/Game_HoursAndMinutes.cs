@@ -61,9 +61,9 @@ public class Game_HoursAndMinutes : Page_Base
 		//Posibile to click again
 		Navigation.Main.ShowHelpButton(true);
 
-		int hourMinute = Mathf.RoundToInt(HourHand.CurrentTime);
+		int hour = Mathf.RoundToInt(HourHand.CurrentTime);
 		//Logical but also compliant with multi-digits (A is 11-12)
-		if(hourMinute == _wantedTime || (_wantedTime > MAX_HOURS && hourMinute + MAX_HOURS == _wantedTime))
+		if(hour == _wantedTime || (_wantedTime > MAX_HOURS && hour + MAX_HOURS == _wantedTime))
 		{
 			//Correct, someone did a good job
 			_wonRounds++;
