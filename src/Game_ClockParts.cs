@@ -39,7 +39,7 @@ public class Game_ClockParts : Page_Base
 		Transform curPosition = clockPartsPositions.Find(curObjectName);
 		// Children of the position marker move under the part while keeping their local offsets,
 		// so the marker's visuals travel with it.
-		AppyChildren(curPosition, curObject);
+		ApplyChildren(curPosition, curObject);
 		// The hands' origin is the clock centre, at (0,0), while each digit's origin is its
 		// arranged spot on the dial.
 		_clockPartPositionsByTransform.Add(curObject, new OriginAndTarget(new Vector2(0f, 0f), curPosition.localPosition));
@@ -47,14 +47,14 @@ public class Game_ClockParts : Page_Base
 		curObjectName = "MinuteHand";
 		curObject = theClock.Find(curObjectName);
 		curPosition = clockPartsPositions.Find(curObjectName);
-		AppyChildren(curPosition, curObject);
+		ApplyChildren(curPosition, curObject);
 		_clockPartPositionsByTransform.Add(curObject, new OriginAndTarget(new Vector2(0f, 0f), curPosition.localPosition));
 		
 		for(int i=0; i<DigitPosition.AMOUNT_DIGITS; i++) {
 			curObjectName = (i+1).ToString();
 			curObject = _digitPosition.DigitObjects[i];
 			curPosition = clockPartsPositions.Find(curObjectName);
-			AppyChildren(curPosition, curObject);
+			ApplyChildren(curPosition, curObject);
 			_clockPartPositionsByTransform.Add(curObject, new OriginAndTarget(_digitPosition.DigitObjects[i].localPosition, curPosition.localPosition));
 		}
 
@@ -137,7 +137,7 @@ public class Game_ClockParts : Page_Base
 		}
 	}
 
-	private void AppyChildren(Transform from, Transform to)
+	private void ApplyChildren(Transform from, Transform to)
 	{
 		foreach(Transform child in from)
 		{
