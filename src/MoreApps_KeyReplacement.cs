@@ -7,10 +7,6 @@ public class MoreApps_KeyReplacement : KeyReplacementBase
 {
 	public override string ReplaceKeys(string textBody)
 	{
-		string extended;
-
-		extended = LocalizationReader.Main.GetStringByKey("START_MOREAPPS_ANDROID");
-
-		return string.Format(textBody, extended);
+		return string.Format(textBody, LocalizationReader.Main.GetStringByKey("START_MOREAPPS_ANDROID"));
 	}
 }
